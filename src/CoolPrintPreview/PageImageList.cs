@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace CoolPrintPreview
+{
+    class PageImageList : List<Image>
+    {
+    }
+}
