@@ -43,6 +43,15 @@ namespace LTOBarcodePDF
 
         private static PageSize fpagesize;
 
+        /// <summary>
+        /// PDFsharp finds no system font outside Windows, so its fail-safe resolver is set once,
+        /// before any font is made, for every caller.
+        /// </summary>
+        static LTOBarcodePDF()
+        {
+            PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        }
+
         public static LTOBarcodeTemplate Template
         {
             get => btemplate;
@@ -215,8 +224,8 @@ namespace LTOBarcodePDF
             XUnit boxheight = XUnit.FromMillimeter(boxheightmm);
             int counter = 0;
 
-            XFont prefixfont = new XFont("Arial", prefixfontsize, XFontStyle.Bold);
-            XFont suffixfont = new XFont("Arial", suffixfontsize, XFontStyle.Bold);
+            XFont prefixfont = new XFont("Arial", prefixfontsize, XFontStyleEx.Bold);
+            XFont suffixfont = new XFont("Arial", suffixfontsize, XFontStyleEx.Bold);
             XFont debugfont = new XFont("Arial", 6);
 
             XPen PenBorder = new XPen(XColor.FromArgb(200, 200, 200));
@@ -234,7 +243,7 @@ namespace LTOBarcodePDF
 
                     string barcode2 = barcode;
                     string CustomText = labelrow.CustomText;
-                    System.Drawing.SolidBrush textbrush = new System.Drawing.SolidBrush(labelrow.Textcolor);
+                    XSolidBrush textbrush = new XSolidBrush(XColor.FromArgb(labelrow.Textcolor.ToArgb()));
                     // The check character goes into the encoded barcode only. The printed text
                     // still uses the plain label.
                     if (labelrow.Checksum)
@@ -262,15 +271,15 @@ namespace LTOBarcodePDF
                         for (int ii = 0; ii < firstpart.Length; ii++)
                         {
                             XRect numberrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * ii + offsetmmx), offsetymm, boxwidth, boxheight);
-                            objGraphics.DrawRectangle(new SolidBrush(vibrantcolor(ii, barcode[ii], labelrow.Colors)), numberrectangle);
-                            objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), numberrectangle);
+                            objGraphics.DrawRectangle(new XSolidBrush(XColor.FromArgb(vibrantcolor(ii, barcode[ii], labelrow.Colors).ToArgb())), numberrectangle);
+                            objGraphics.DrawRectangle(forceblackpen, numberrectangle);
                             // The text rectangle has zero height, so the top works as the text
                             // baseline; the small point offsets move the glyph inside the box.
                             numberrectangle = new XRect(numberrectangle.Left + boxwidth / 3 + 2, numberrectangle.Top + 2 * boxheight / 3 + 1, boxwidth, 0);
                             objGraphics.DrawString(firstpart[ii].ToString(), prefixfont, textbrush, numberrectangle);
                         }
                         XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * 6 + offsetmmx), offsetymm, boxwidth, boxheight);
-                        objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), yearrectangle);
+                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
                         yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3, yearrectangle.Top + 2 * boxheight / 3, boxwidth, 0);
                         objGraphics.DrawString(secondpart, suffixfont, textbrush, yearrectangle);
                     }
@@ -280,13 +289,13 @@ namespace LTOBarcodePDF
                         for (int ii = 0; ii < firstpart.Length; ii++)
                         {
                             XRect numberrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * ii + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
-                            objGraphics.DrawRectangle(new SolidBrush(vibrantcolor(ii, barcode[ii], labelrow.Colors)), numberrectangle);
-                            objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), numberrectangle);
+                            objGraphics.DrawRectangle(new XSolidBrush(XColor.FromArgb(vibrantcolor(ii, barcode[ii], labelrow.Colors).ToArgb())), numberrectangle);
+                            objGraphics.DrawRectangle(forceblackpen, numberrectangle);
                             numberrectangle = new XRect(numberrectangle.Left + boxwidth / 3 + 2, numberrectangle.Top + 2 * boxheight / 3 + 1, boxwidth, 0);
                             objGraphics.DrawString(firstpart[ii].ToString(), prefixfont, textbrush, numberrectangle);
                         }
                         XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * 6 + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
-                        objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), yearrectangle);
+                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
                         yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3, yearrectangle.Top + 2 * boxheight / 3, boxwidth, 0);
                         objGraphics.DrawString(secondpart, suffixfont, textbrush, yearrectangle);
                     }
@@ -303,8 +312,8 @@ namespace LTOBarcodePDF
                             XRect numberrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * ii + offsetmmx), offsetymm, boxwidth, boxheight);
                             // Colour lookup uses the rotated slot index ii and the reversed
                             // character, so "digitN" keys follow the drawn position.
-                            objGraphics.DrawRectangle(new SolidBrush(vibrantcolor(ii, firstpart[ii - 1], labelrow.Colors)), numberrectangle);
-                            objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), numberrectangle);
+                            objGraphics.DrawRectangle(new XSolidBrush(XColor.FromArgb(vibrantcolor(ii, firstpart[ii - 1], labelrow.Colors).ToArgb())), numberrectangle);
+                            objGraphics.DrawRectangle(forceblackpen, numberrectangle);
                             // Save and Restore keep each rotation to its own string, so it does
                             // not add up over the later boxes.
                             XGraphicsState state = objGraphics.Save();
@@ -315,7 +324,7 @@ namespace LTOBarcodePDF
 
                         }
                         XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + offsetmmx), offsetymm, boxwidth, boxheight);
-                        objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), yearrectangle);
+                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
                         XGraphicsState yearstate = objGraphics.Save();
                         yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3 + 1, yearrectangle.Top + boxheight / 3 - 1, 10, 0);
                         objGraphics.RotateAtTransform(90, new XPoint(yearrectangle.Left, yearrectangle.Top));
@@ -330,8 +339,8 @@ namespace LTOBarcodePDF
                         for (int ii = 1; ii <= firstpart.Length; ii++)
                         {
                             XRect numberrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * ii + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
-                            objGraphics.DrawRectangle(new SolidBrush(vibrantcolor(ii, firstpart[ii - 1], labelrow.Colors)), numberrectangle);
-                            objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), numberrectangle);
+                            objGraphics.DrawRectangle(new XSolidBrush(XColor.FromArgb(vibrantcolor(ii, firstpart[ii - 1], labelrow.Colors).ToArgb())), numberrectangle);
+                            objGraphics.DrawRectangle(forceblackpen, numberrectangle);
                             XGraphicsState state = objGraphics.Save();
                             numberrectangle = new XRect(numberrectangle.Left + boxwidth / 3 + 1, numberrectangle.Top + boxheight / 3 - 1, 10, 0);
                             objGraphics.RotateAtTransform(90, new XPoint(numberrectangle.Left, numberrectangle.Top));
@@ -340,7 +349,7 @@ namespace LTOBarcodePDF
 
                         }
                         XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
-                        objGraphics.DrawRectangle(new System.Drawing.Pen(Color.Black), yearrectangle);
+                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
                         XGraphicsState yearstate = objGraphics.Save();
                         yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3 + 1, yearrectangle.Top + boxheight / 3 - 2, 10, 0);
                         objGraphics.RotateAtTransform(90, new XPoint(yearrectangle.Left, yearrectangle.Top));
@@ -361,8 +370,8 @@ namespace LTOBarcodePDF
                             CustomText = "";
                         }
 
-                        XFont cprefixfont = new XFont("Arial", prefixfontsize + 1, XFontStyle.Bold);
-                        XFont csuffixfont = new XFont("Arial", suffixfontsize + 1, XFontStyle.Bold);
+                        XFont cprefixfont = new XFont("Arial", prefixfontsize + 1, XFontStyleEx.Bold);
+                        XFont csuffixfont = new XFont("Arial", suffixfontsize + 1, XFontStyleEx.Bold);
                         XFont cmiddlefont = new XFont("Arial", suffixfontsize);
 
                         XSize cprefixsize = objGraphics.MeasureString(firstpart, cprefixfont);
@@ -526,7 +535,7 @@ namespace LTOBarcodePDF
                     if (counter % 2 == 0)
                     {
                         XRect qRect = new XRect(XUnit.FromMillimeter(startX), XUnit.FromMillimeter(y), XUnit.FromMillimeter(b == 1 ? WideElementRealWidthmm : NarrowElementRealWidthmm), XUnit.FromMillimeter(height));
-                        insGraphics.DrawRectangle(new System.Drawing.SolidBrush(Color.Black), qRect);
+                        insGraphics.DrawRectangle(XBrushes.Black, qRect);
                     }
                     startX = startX + (b == 1 ? WideElementRealWidthmm : NarrowElementRealWidthmm);
                     counter++;
