@@ -264,6 +264,7 @@ public class Settings
     public void Reload()
     {
         doc.Load(ffileName);
+        funsavedchanges = false;
     }
     #endregion undo
 
@@ -410,7 +411,7 @@ public class Settings
         XmlNode secNode;
         XmlNode docNode = this.doc.DocumentElement;
         secNode = docNode.SelectSingleNode("/" + this.rootName + "/" + section);
-        if (secNode != null) docNode.RemoveChild(secNode);
+        if (secNode != null) secNode.ParentNode.RemoveChild(secNode);
         funsavedchanges = true;
     }
 
@@ -458,8 +459,11 @@ public class Settings
 
     public void SaveAs(string filename)
     {
+        bool readOnly = freadonly;
+        freadonly = false;
         WriteString("", "guid", System.Guid.NewGuid().ToString());
         Flush(false, "", filename); // saves even readonly
+        freadonly = readOnly;
 
     }
 
@@ -945,7 +949,7 @@ public class Settings
         }
 
 
-        return node.InnerXml;
+        return node.InnerText;
     }
 
     /// <summary>
