@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build tests/TapeLabels.Tests/TapeLabels.Tests.csproj -c Release -nologo -v q
-packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
+packages=$(dotnet nuget locals global-packages --list | sed -n 's/^global-packages: //p')
 # Options go to a fresh settings folder, not the user's; MONO_IOMAP lets the program's
 # backslash paths work under Mono.
 export MONO_IOMAP=all XDG_CONFIG_HOME="$(mktemp -d)"
