@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
@@ -128,6 +129,11 @@ public class Settings
 
         // This assumes the document was initialized and loaded so that it's in memory.
 
+        // A signature from an earlier save is dropped, so the document carries only the new one.
+        XmlNodeList oldSignatures = doc.GetElementsByTagName("Signature");
+        for (int i = oldSignatures.Count - 1; i >= 0; i--)
+            oldSignatures[i].ParentNode.RemoveChild(oldSignatures[i]);
+
         // Instantiate the DSA key - "Private key! - DO Not Share!"
         DSACryptoServiceProvider Key = new DSACryptoServiceProvider();
         Key.FromXmlString(privateKeyXMLString);
@@ -231,7 +237,8 @@ public class Settings
     }
 
     /// <summary>
-    /// Creat an object from a base64 encoded string.
+    /// Creat an object from a base64 encoded string. Only plain values are made (see ValueBinder);
+    /// any other type throws SerializationException.
     /// </summary>
     /// <param name="base64String">An object instance</param>
     public Object StringToObject(string base64String)
@@ -244,11 +251,37 @@ public class Settings
             memStream.Write(byteArray, 0, byteArray.Length);
             memStream.Position = 0;
 
-            BinaryFormatter bf = new BinaryFormatter();
+            BinaryFormatter bf = new BinaryFormatter { Binder = new ValueBinder() };
             obj = bf.Deserialize(memStream);
         }
 
         return obj;
+    }
+
+    /// <summary>
+    /// Binds only primitives, strings, decimals, dates, and arrays and lists of them, so data
+    /// from a settings file cannot make objects of any other type.
+    /// </summary>
+    private sealed class ValueBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (!isValue(type))
+                throw new SerializationException("Type not allowed in settings: " + typeName);
+            return type;
+        }
+
+        private static bool isValue(Type type)
+        {
+            if (type == null)
+                return false;
+            if (type.IsArray)
+                return isValue(type.GetElementType());
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                return isValue(type.GetGenericArguments()[0]);
+            return type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime);
+        }
     }
     #endregion generic function.
 
@@ -328,7 +361,8 @@ public class Settings
         freadonly = false;
 
         string xmlresult;
-        simpleWebRequest(ffileName, out xmlresult, proxyAddress, proxyPort, proxyUsername, proxyPassword);
+        if (!simpleWebRequest(ffileName, out xmlresult, proxyAddress, proxyPort, proxyUsername, proxyPassword))
+            throw new WebException(xmlresult);
         doc = new XmlDocument();
         doc.LoadXml(xmlresult.Trim());
     }
@@ -722,7 +756,8 @@ public class Settings
     }
 
     /// <summary>
-    /// Reads Object from section. Returns defaultValue if value was not found
+    /// Reads Object from section. Returns defaultValue if value was not found or is not a plain
+    /// value (see StringToObject)
     /// </summary>
     /// <param name="section">Section name</param>
     /// <param name="name">Key name</param>

@@ -34,6 +34,7 @@ namespace TapeLabels.Tests
             settings.WriteBool("A/B", "border", true);
             settings.WriteDateTime("A/B", "date", date);
             settings.WriteObject("A/B", "list", new List<int> { 1, 2 });
+            settings.WriteObject("A/B", "version", new Version(1, 2));
             settings.WriteString("A/B", "bad", "x");
             settings.Save();
 
@@ -44,6 +45,8 @@ namespace TapeLabels.Tests
             Assert.True(reopened.ReadBool("A/B", "border", false));
             Assert.Equal(date, reopened.ReadDateTime("A/B", "date", DateTime.MinValue));
             Assert.Equal(new List<int> { 1, 2 }, reopened.ReadObject("A/B", "list", null));
+            // Only plain values are deserialized; any other type gives the default.
+            Assert.Equal("default", reopened.ReadObject("A/B", "version", "default"));
 
             Assert.Equal(7, reopened.ReadInt("A/B", "missing", 7));
             Assert.Equal(7, reopened.ReadInt("A/B", "bad", 7));
@@ -153,7 +156,10 @@ namespace TapeLabels.Tests
             Settings settings = new Settings(fileName);
             settings.WriteString("Licence", "user", "Ada");
             settings.Save(true, privateKey);
+            Assert.True(new Settings(fileName).VerifyXml(publicKey));
 
+            // Signing again replaces the signature rather than adding a second one.
+            settings.Save(true, privateKey);
             Assert.True(new Settings(fileName).VerifyXml(publicKey));
 
             File.WriteAllText(fileName, File.ReadAllText(fileName).Replace("Ada", "Eve"));
