@@ -17,7 +17,7 @@ namespace LTOBarcodePDF
         private static double foffsetx_parsed;
         private static double foffsety_parsed;
         private static int pages;
-        private static List<LTOBarcodeLabel> ftapelabels;
+        private static List<LTOBarcodeLabel> ftapelabels = new List<LTOBarcodeLabel>();
         private static double quietzonefactor;
         private static double overalloffsetxmm;
         private static double overalloffsetymm;
@@ -117,8 +117,7 @@ namespace LTOBarcodePDF
 
         /// <summary>
         /// Copies every template field into statics and rebuilds the derived sizes. Each setter
-        /// calls this, so Template and TapeLabelList must both be set before any other setter, or
-        /// the first call reads a null list.
+        /// calls this; the list starts empty, so Template may be set before TapeLabelList.
         /// </summary>
         private static void updateValues()
         {
@@ -183,8 +182,9 @@ namespace LTOBarcodePDF
 
         /// <summary>
         /// Returns the Code 39 mod 43 check character: the sum of each character's index in the
-        /// table, modulo 43. Example: "AB" gives 10 + 11 = 21, which is "L". A character outside
-        /// the table adds -1 to the sum, and a sum that ends up negative makes Substring throw.
+        /// table, modulo 43. Example: "AB" gives 10 + 11 = 21, which is "L". Lower case counts as
+        /// upper case, as DrawBarcode39 encodes it. A character outside the table adds -1 to the
+        /// sum, and a sum that ends up negative makes Substring throw.
         /// </summary>
         public static string ValidateMod43(string barcode)
         {
@@ -193,7 +193,7 @@ namespace LTOBarcodePDF
             int ValueCounter = 0;
             foreach (char c in barcode)
             {
-                ValueCounter += CHARACTER_ARRAY.IndexOf(c);
+                ValueCounter += CHARACTER_ARRAY.IndexOf(char.ToUpper(c));
             }
             return CHARACTER_ARRAY.Substring(ValueCounter % 43, 1);
         }

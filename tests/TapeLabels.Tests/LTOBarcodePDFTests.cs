@@ -27,7 +27,7 @@ namespace TapeLabels.Tests
             };
         }
 
-        /// <summary>Sets the list first, then the sheet, as the class documents.</summary>
+        /// <summary>Sets the list first, then the sheet, as Form1 does.</summary>
         private static void setUp(List<LTOBarcodeLabel> labels, int labelsPerPage, PageSize pageSize, int startPosition)
         {
             LTOBarcodePDF.LTOBarcodePDF.TapeLabelList = labels;
