@@ -241,14 +241,14 @@ namespace LTOBarcodePDF
                     LTOBarcodeLabel labelrow = ftapelabels[i - fstartposition];
                     string barcode = labelrow.Label;
 
-                    string barcode2 = barcode;
+                    string encodedbarcode = barcode;
                     string CustomText = labelrow.CustomText;
                     XSolidBrush textbrush = new XSolidBrush(XColor.FromArgb(labelrow.Textcolor.ToArgb()));
                     // The check character goes into the encoded barcode only. The printed text
                     // still uses the plain label.
                     if (labelrow.Checksum)
                     {
-                        barcode2 = barcode2 + ValidateMod43(barcode);
+                        encodedbarcode = encodedbarcode + ValidateMod43(barcode);
                     }
                     // Assumes at least 8 characters: six prefix characters and a two-character
                     // suffix. A shorter label throws here.
@@ -267,7 +267,7 @@ namespace LTOBarcodePDF
                     // below.
                     if (labelrow.Alignment == "0")
                     {
-                        DrawBarcode39(objGraphics, barcode2, barcodeleftmm + offsetmmx, boxheightmm + offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
+                        DrawBarcode39(objGraphics, encodedbarcode, barcodeleftmm + offsetmmx, boxheightmm + offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
                         for (int ii = 0; ii < firstpart.Length; ii++)
                         {
                             XRect numberrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * ii + offsetmmx), offsetymm, boxwidth, boxheight);
@@ -278,14 +278,14 @@ namespace LTOBarcodePDF
                             numberrectangle = new XRect(numberrectangle.Left + boxwidth / 3 + 2, numberrectangle.Top + 2 * boxheight / 3 + 1, boxwidth, 0);
                             objGraphics.DrawString(firstpart[ii].ToString(), prefixfont, textbrush, numberrectangle);
                         }
-                        XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * 6 + offsetmmx), offsetymm, boxwidth, boxheight);
-                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
-                        yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3, yearrectangle.Top + 2 * boxheight / 3, boxwidth, 0);
-                        objGraphics.DrawString(secondpart, suffixfont, textbrush, yearrectangle);
+                        XRect suffixrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * 6 + offsetmmx), offsetymm, boxwidth, boxheight);
+                        objGraphics.DrawRectangle(forceblackpen, suffixrectangle);
+                        suffixrectangle = new XRect(suffixrectangle.Left + boxwidth / 3, suffixrectangle.Top + 2 * boxheight / 3, boxwidth, 0);
+                        objGraphics.DrawString(secondpart, suffixfont, textbrush, suffixrectangle);
                     }
                     else if (labelrow.Alignment == "1")
                     {
-                        DrawBarcode39(objGraphics, barcode2, barcodeleftmm + offsetmmx, offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
+                        DrawBarcode39(objGraphics, encodedbarcode, barcodeleftmm + offsetmmx, offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
                         for (int ii = 0; ii < firstpart.Length; ii++)
                         {
                             XRect numberrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * ii + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
@@ -294,10 +294,10 @@ namespace LTOBarcodePDF
                             numberrectangle = new XRect(numberrectangle.Left + boxwidth / 3 + 2, numberrectangle.Top + 2 * boxheight / 3 + 1, boxwidth, 0);
                             objGraphics.DrawString(firstpart[ii].ToString(), prefixfont, textbrush, numberrectangle);
                         }
-                        XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * 6 + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
-                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
-                        yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3, yearrectangle.Top + 2 * boxheight / 3, boxwidth, 0);
-                        objGraphics.DrawString(secondpart, suffixfont, textbrush, yearrectangle);
+                        XRect suffixrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + boxwidthmm * 6 + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
+                        objGraphics.DrawRectangle(forceblackpen, suffixrectangle);
+                        suffixrectangle = new XRect(suffixrectangle.Left + boxwidth / 3, suffixrectangle.Top + 2 * boxheight / 3, boxwidth, 0);
+                        objGraphics.DrawString(secondpart, suffixfont, textbrush, suffixrectangle);
                     }
                     else if (labelrow.Alignment == "2")
                     {
@@ -305,7 +305,7 @@ namespace LTOBarcodePDF
                         // reads correctly when the sticker is turned. The suffix box moves to the
                         // first slot and the prefix fills slots 1 to 6.
                         firstpart = Reversestring(firstpart);
-                        DrawBarcode39(objGraphics, barcode2, barcodeleftmm + offsetmmx, boxheightmm + offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
+                        DrawBarcode39(objGraphics, encodedbarcode, barcodeleftmm + offsetmmx, boxheightmm + offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
 
                         for (int ii = 1; ii <= firstpart.Length; ii++)
                         {
@@ -323,18 +323,18 @@ namespace LTOBarcodePDF
                             objGraphics.Restore(state);
 
                         }
-                        XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + offsetmmx), offsetymm, boxwidth, boxheight);
-                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
-                        XGraphicsState yearstate = objGraphics.Save();
-                        yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3 + 1, yearrectangle.Top + boxheight / 3 - 1, 10, 0);
-                        objGraphics.RotateAtTransform(90, new XPoint(yearrectangle.Left, yearrectangle.Top));
-                        objGraphics.DrawString(secondpart, suffixfont, textbrush, yearrectangle);
-                        objGraphics.Restore(yearstate);
+                        XRect suffixrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + offsetmmx), offsetymm, boxwidth, boxheight);
+                        objGraphics.DrawRectangle(forceblackpen, suffixrectangle);
+                        XGraphicsState suffixstate = objGraphics.Save();
+                        suffixrectangle = new XRect(suffixrectangle.Left + boxwidth / 3 + 1, suffixrectangle.Top + boxheight / 3 - 1, 10, 0);
+                        objGraphics.RotateAtTransform(90, new XPoint(suffixrectangle.Left, suffixrectangle.Top));
+                        objGraphics.DrawString(secondpart, suffixfont, textbrush, suffixrectangle);
+                        objGraphics.Restore(suffixstate);
                     }
                     else if (labelrow.Alignment == "3")
                     {
                         firstpart = Reversestring(firstpart);
-                        DrawBarcode39(objGraphics, barcode2, barcodeleftmm + offsetmmx, offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
+                        DrawBarcode39(objGraphics, encodedbarcode, barcodeleftmm + offsetmmx, offsetmmy, barcodewidthmm, bmpheightmm - boxheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
 
                         for (int ii = 1; ii <= firstpart.Length; ii++)
                         {
@@ -348,18 +348,18 @@ namespace LTOBarcodePDF
                             objGraphics.Restore(state);
 
                         }
-                        XRect yearrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
-                        objGraphics.DrawRectangle(forceblackpen, yearrectangle);
-                        XGraphicsState yearstate = objGraphics.Save();
-                        yearrectangle = new XRect(yearrectangle.Left + boxwidth / 3 + 1, yearrectangle.Top + boxheight / 3 - 2, 10, 0);
-                        objGraphics.RotateAtTransform(90, new XPoint(yearrectangle.Left, yearrectangle.Top));
-                        objGraphics.DrawString(secondpart, suffixfont, textbrush, yearrectangle);
-                        objGraphics.Restore(yearstate);
+                        XRect suffixrectangle = new XRect(XUnit.FromMillimeter(boxleftmm + offsetmmx), XUnit.FromMillimeter(bmpheightmm - boxheightmm + offsetmmy), boxwidth, boxheight);
+                        objGraphics.DrawRectangle(forceblackpen, suffixrectangle);
+                        XGraphicsState suffixstate = objGraphics.Save();
+                        suffixrectangle = new XRect(suffixrectangle.Left + boxwidth / 3 + 1, suffixrectangle.Top + boxheight / 3 - 2, 10, 0);
+                        objGraphics.RotateAtTransform(90, new XPoint(suffixrectangle.Left, suffixrectangle.Top));
+                        objGraphics.DrawString(secondpart, suffixfont, textbrush, suffixrectangle);
+                        objGraphics.Restore(suffixstate);
                     }
                     else if (labelrow.Alignment == "4")
                     {
                         // Alignment "4" is the barcode alone over the full sticker height.
-                        DrawBarcode39(objGraphics, barcode2, barcodeleftmm + offsetmmx, offsetmmy, barcodewidthmm, bmpheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
+                        DrawBarcode39(objGraphics, encodedbarcode, barcodeleftmm + offsetmmx, offsetmmy, barcodewidthmm, bmpheightmm, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
                     }
                     else if (labelrow.Alignment == "5")
                     {
@@ -380,12 +380,12 @@ namespace LTOBarcodePDF
                         XUnit cmiddleunit = XUnit.FromMillimeter(barcodeleftmm + offsetmmx);
                         // X position where the prefix starts: the barcode's right edge minus the
                         // prefix and suffix widths and a 4-point gap.
-                        XUnit csuffixunit = (XUnit)(XUnit.FromMillimeter(barcodeleftmm + offsetmmx + barcodewidthmm) - cprefixsize.Width - csuffixsize.Width - 4);
+                        XUnit cprefixunit = XUnit.FromMillimeter(barcodeleftmm + offsetmmx + barcodewidthmm) - cprefixsize.Width - csuffixsize.Width - 4;
                         // Limits the free-text width to the space left of the prefix.
-                        cmiddlesize.Width = Math.Min(cmiddlesize.Width, csuffixunit - cmiddleunit); // align with right position of prefix - suffix
+                        cmiddlesize.Width = Math.Min(cmiddlesize.Width, cprefixunit - cmiddleunit); // align with right position of prefix - suffix
 
 
-                        XRect numberrectangle = new XRect(csuffixunit, offsetymm + cprefixsize.Height + 1, cprefixsize.Width, 0);
+                        XRect numberrectangle = new XRect(cprefixunit, offsetymm + cprefixsize.Height + 1, cprefixsize.Width, 0);
                         objGraphics.DrawString(firstpart, cprefixfont, textbrush, numberrectangle);
 
                         numberrectangle = new XRect(XUnit.FromMillimeter(barcodeleftmm + offsetmmx + barcodewidthmm) - csuffixsize.Width - 3, offsetymm + cprefixsize.Height + 1, csuffixsize.Width, 0);
@@ -397,7 +397,7 @@ namespace LTOBarcodePDF
                         objGraphics.DrawString(CustomText, cmiddlefont, textbrush, numberrectangle);
 
                         // Drawn 1 mm lower and 1 mm shorter to leave a gap below the text line.
-                        DrawBarcode39(objGraphics, barcode2, barcodeleftmm + offsetmmx, boxheightmm + offsetmmy + 1, barcodewidthmm, bmpheightmm - boxheightmm - 1, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
+                        DrawBarcode39(objGraphics, encodedbarcode, barcodeleftmm + offsetmmx, boxheightmm + offsetmmy + 1, barcodewidthmm, bmpheightmm - boxheightmm - 1, narrowelementwidthmm, wideelementwidthmm, labelrow.Antialiasing);
                     }
                 }
 
@@ -425,12 +425,12 @@ namespace LTOBarcodePDF
         /// (bar, space, bar ...), with 1 meaning wide and 0 meaning narrow. A narrow gap goes
         /// between characters.
         /// </summary>
-        private static void DrawBarcode39(XGraphics insGraphics, string text, double x, double y, double width, double height, double NarrowElementWidth1, double WideElementWidth1, bool antialiasing)
+        private static void DrawBarcode39(XGraphics insGraphics, string text, double x, double y, double width, double height, double NarrowElementWidthmm, double WideElementWidthmm, bool antialiasing)
         {
             insGraphics.SmoothingMode = antialiasing ? XSmoothingMode.AntiAlias : XSmoothingMode.None;
             Dictionary<string, byte[]> chartoline = new Dictionary<string, byte[]>();
-            XUnit NarrowElementWidth2 = XUnit.FromMillimeter(0.432);
-            XUnit WideElementWidth2 = XUnit.FromMillimeter(1.188);
+            XUnit NarrowElementWidth = XUnit.FromMillimeter(NarrowElementWidthmm);
+            XUnit WideElementWidth = XUnit.FromMillimeter(WideElementWidthmm);
 
             chartoline.Clear();
             chartoline.Add("1", new byte[] { 1, 0, 0, 1, 0, 0, 0, 0, 1 });
@@ -514,14 +514,14 @@ namespace LTOBarcodePDF
             double startX = x;
 
             //recalculate everything
-            WideElementWidth2 = 1.188;
-            NarrowElementWidth2 = 0.432;
+            WideElementWidth = WideElementWidthmm;
+            NarrowElementWidth = NarrowElementWidthmm;
             // Narrow width is the target width divided by the summed nominal element widths, then
             // divided by 2.5. numberofspaces stays zero, so the gaps between characters are not in
             // this sum; the 2.5 divisor is what holds the total inside the width.
-            NarrowElementRealWidthmm = width / (numberofwideelements * WideElementWidth2 + numberofnarrowelements * NarrowElementWidth2 + numberofspaces * NarrowElementWidth2) / 2.5;
+            NarrowElementRealWidthmm = width / (numberofwideelements * WideElementWidth + numberofnarrowelements * NarrowElementWidth + numberofspaces * NarrowElementWidth) / 2.5;
             // Wide elements keep the nominal ratio 1.188 / 0.432 = 2.75 times the narrow width.
-            WideElementRealWidthmm = ((XUnit)WideElementWidth2) / ((XUnit)NarrowElementWidth2) * NarrowElementRealWidthmm;
+            WideElementRealWidthmm = WideElementWidth / NarrowElementWidth * NarrowElementRealWidthmm;
 
             startX = x;
             for (int i = 0; i < text.Length; i++)
