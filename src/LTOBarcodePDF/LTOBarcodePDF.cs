@@ -211,12 +211,6 @@ namespace LTOBarcodePDF
             // whichever comes first.
             int endposition = Math.Min((page + 1) * maxlabelsperpage - 1, ftapelabels.Count - 1 + fstartposition);
 
-            XUnit iborderwidth = XUnit.FromMillimeter(bmpwidthmm);
-            XUnit iborderheight = XUnit.FromMillimeter(bmpheightmm);
-            XUnit iborderoffsety = XUnit.FromMillimeter(bmpoffsetymm);
-            XUnit barcodetotalwidth = XUnit.FromMillimeter(barcodewidthmm);
-            XUnit barcodeleft = XUnit.FromMillimeter(barcodeleftmm);
-
             XUnit offsetxmm = XUnit.FromMillimeter(offsetmmx);
             XUnit offsetymm = XUnit.FromMillimeter(offsetmmy);
 
@@ -226,11 +220,8 @@ namespace LTOBarcodePDF
 
             XFont prefixfont = new XFont("Arial", prefixfontsize, XFontStyleEx.Bold);
             XFont suffixfont = new XFont("Arial", suffixfontsize, XFontStyleEx.Bold);
-            XFont debugfont = new XFont("Arial", 6);
 
-            XPen PenBorder = new XPen(XColor.FromArgb(200, 200, 200));
             XPen forceblackpen = new XPen(XColors.Black);
-            XSolidBrush backgroundbrush = new XSolidBrush(XColor.FromArgb(200, 200, 200));
             for (int i = startposition; i <= endposition; i++)
             {
                 // Slots before the start position are skipped but still move the cursor, so the
@@ -391,8 +382,6 @@ namespace LTOBarcodePDF
                         numberrectangle = new XRect(XUnit.FromMillimeter(barcodeleftmm + offsetmmx + barcodewidthmm) - csuffixsize.Width - 3, offsetymm + cprefixsize.Height + 1, csuffixsize.Width, 0);
                         objGraphics.DrawString(secondpart, csuffixfont, textbrush, numberrectangle);
 
-                        XStringFormat format = new XStringFormat();
-                        format.LineAlignment = XLineAlignment.BaseLine;
                         numberrectangle = new XRect(cmiddleunit, offsetymm + cprefixsize.Height + 1, cmiddlesize.Width, 0);
                         objGraphics.DrawString(CustomText, cmiddlefont, textbrush, numberrectangle);
 
