@@ -334,7 +334,7 @@ public class Settings
         {
             // strip characters that are invalid in file names from the app name
             var invalidFileNameChars = new string(Path.GetInvalidFileNameChars());
-            var appName = Regex.Replace(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name.ToString() + "<>", "[" + invalidFileNameChars + "]+", "", RegexOptions.Compiled);
+            var appName = Regex.Replace(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name + "<>", "[" + invalidFileNameChars + "]+", "", RegexOptions.Compiled);
 
 
             var roamingFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
