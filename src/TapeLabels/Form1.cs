@@ -88,7 +88,6 @@ namespace TapeLabels
                 });
             }
 
-            // The list goes first: each setter recomputes the page count from it.
             LTOBarcodePDF.LTOBarcodePDF.TapeLabelList = labels;
             LTOBarcodePDF.LTOBarcodePDF.Template = readTemplate();
             LTOBarcodePDF.LTOBarcodePDF.OffsetX = (double)numericUpDownOffsetX.Value;
